@@ -53,7 +53,7 @@ public class fotosc : MonoBehaviour
         sound.sd.PlayClick();
         step2.SetActive(false);
         step3.SetActive(true);
-        step3.transform.GetChild(1).GetComponent<TMPro.TMP_InputField>().onValueChanged.AddListener(delegate (string a){});
+        step3.transform.GetChild(1).GetComponent<TMPro.TMP_InputField>().onValueChanged.AddListener(delegate (string a){ GetInput(a); });
     }
     public void GetInput(string s)
     {
