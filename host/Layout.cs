@@ -94,12 +94,16 @@ static class Layout
             Off(Img("done", task));
         }
         game.scoreText = Text("score", canvas, "0");
+        Text("clock", canvas, "90").gameObject.AddComponent<timer>();
         Btn("pause", canvas, game.PauseGame);
         game.soundBtn = Obj("soundBtn", canvas).AddComponent<Toggle>();
         GameObject girl = Obj("girl", canvas);
         game.GirlAnimate = girl.AddComponent<girlAni>();
         game.GirlAnimate.anim = girl.AddComponent<Animator>();
-        Obj("Boss", canvas, 6, 0);
+        // He walks from x 6 to his desk at -3.5, through the dance achievement's window from -1 to -3.
+        bossAni boss = Obj("Boss", canvas, 6, 0).AddComponent<bossAni>();
+        boss.speed = 1;
+        boss.deskX = -3.5f;
         game.pauseUI = Off(Obj("pauseUI", canvas));
         Text("paused", game.pauseUI, "Paused");
         Btn("resume", game.pauseUI, game.PauseGame);

@@ -30,6 +30,17 @@ static class Play
         Do("wait 2.1", "click start", "click play", "wait 1.1");
     }
 
+    // A task panel open until the boss comes, then the game over 4 s later; returns what that printed.
+    public static string Caught()
+    {
+        Do("click nails");
+        while (Shown("nailUI"))
+        {
+            Do("wait 0.1");
+        }
+        return Do("wait 4.1");
+    }
+
     public static string Do(params string[] lines)
     {
         TextWriter console = Console.Out;
@@ -121,11 +132,18 @@ static class Play
         Do("click pour", "drag bottle1 glass1 2", "drag bottle2 glass2 2", "drag bottle3 glass3 2", "wait 0.6");
     }
 
-    // All seven cleared, each panel closed; the win screen follows 2 s after the last close.
+    public static float BossX() { return GameObject.Find("Boss").transform.position.x; }
+
+    // All seven cleared, each panel closed; the win screen follows 2 s after the last close. A task
+    // starts only while the boss is back at his start, more than a task's time from the desk.
     public static void AllTasks()
     {
         foreach (Action task in new Action[] { Nails, Cake, () => Deco("c2", "c3", "c1", "c4"), Photo, Dance, Fire, Pour })
         {
+            while (BossX() < 6)
+            {
+                Do("wait 0.1");
+            }
             task();
             Do("click close");
         }
