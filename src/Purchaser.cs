@@ -7,7 +7,7 @@ using UnityEngine.Purchasing;
 /// </summary>
 public class Purchaser : MonoBehaviour, IStoreListener
 {
-    public static string noads = "noads";
+    const string noads = "noads";
     /// <summary>
     /// The no-ads product's localized price, filled by GetPrices for the settings panel.
     /// </summary>
@@ -47,6 +47,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
     public void OnInitializeFailed(InitializationFailureReason error)
     {
+        // Without the store there is no price to show and nothing to buy.
     }
 
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)

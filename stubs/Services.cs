@@ -108,6 +108,7 @@ namespace UnityEngine
 
         public void Play() { PlayOneShot(clip); }
 
+        // A source only prints as it starts, so stopping leaves nothing to undo.
         public void Stop() { }
 
         public void PlayOneShot(AudioClip clip)

@@ -30,14 +30,20 @@ static class Play
         Do("wait 2.1", "click start", "click play", "wait 1.1");
     }
 
-    // A task panel open until the boss comes, then the game over 4 s later; returns what that printed.
-    public static string Caught()
+    // A task panel open until the boss comes and closes it.
+    public static void WaitForTheBoss()
     {
         Do("click nails");
         while (Shown("nailUI"))
         {
-            Do("wait 0.1");
+            Do("wait 0.02");
         }
+    }
+
+    // What the game over, 4 s after the catch, prints.
+    public static string Caught()
+    {
+        WaitForTheBoss();
         return Do("wait 4.1");
     }
 

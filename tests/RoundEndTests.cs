@@ -8,11 +8,7 @@ public class RoundEndTests
     public void TheBossCatchesHerWithAPanelOpen()
     {
         Round();
-        Do("click nails");
-        while (Shown("nailUI"))
-        {
-            Do("wait 0.02");
-        }
+        WaitForTheBoss();
         Assert.Contains("nails off", Do("show itemPanel"));
         Assert.True(GameManager.game.GirlAnimate.anim.GetBool("caught"));
         Do("wait 3.9");
