@@ -138,7 +138,7 @@ namespace UnityEngine
             get { return parentTransform; }
             set
             {
-                if (parentTransform == null) Engine.roots.Remove(gameObject); else parentTransform.children.Remove(this);
+                Detach();
                 parentTransform = value;
                 if (value == null) Engine.roots.Add(gameObject); else value.children.Add(this);
             }
