@@ -132,6 +132,11 @@ public class cakesc : MonoBehaviour
 
     void DoneEatFood()
     {
+        // Taps on an emptied plate schedule this again; only the first run counts.
+        if (done)
+        {
+            return;
+        }
         sound.sd.PlayClearSd();
         clearText.SetActive(true);
         done = true;

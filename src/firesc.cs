@@ -80,6 +80,11 @@ public class firesc : MonoBehaviour
     // 미션 종료
     void DoneFireUp()
     {
+        // Taps after the tenth hit schedule this again; only the first run counts.
+        if(done)
+        {
+            return;
+        }
         sound.sd.PlayClearSd();  
         clearText.SetActive(true);
 

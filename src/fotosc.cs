@@ -62,21 +62,25 @@ public class fotosc : MonoBehaviour
         if(s == "Happy New Year All!")
         {
             step3.transform.GetChild(3).gameObject.SetActive(true);
+            step3.transform.GetChild(3).GetComponent<Button>().onClick.RemoveListener(SendPhoto);
             step3.transform.GetChild(3).GetComponent<Button>().onClick.AddListener(SendPhoto);
         }
         if(s == "Happy new year all!")
         {
             step3.transform.GetChild(3).gameObject.SetActive(true);
+            step3.transform.GetChild(3).GetComponent<Button>().onClick.RemoveListener(SendPhoto);
             step3.transform.GetChild(3).GetComponent<Button>().onClick.AddListener(SendPhoto);
         }
         if(s == "happy new year all!")
         {
             step3.transform.GetChild(3).gameObject.SetActive(true);
+            step3.transform.GetChild(3).GetComponent<Button>().onClick.RemoveListener(SendPhoto);
             step3.transform.GetChild(3).GetComponent<Button>().onClick.AddListener(SendPhoto);
         }
         if(s == "Happy New Year all!")
         {
             step3.transform.GetChild(3).gameObject.SetActive(true);
+            step3.transform.GetChild(3).GetComponent<Button>().onClick.RemoveListener(SendPhoto);
             step3.transform.GetChild(3).GetComponent<Button>().onClick.AddListener(SendPhoto);
         }
     }

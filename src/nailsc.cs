@@ -74,8 +74,7 @@ public class nailsc : MonoBehaviour
 
     void CheckDonePaint()
     {
-        // Can fire again on taps after the goal is reached, giving DoneNails and its points more
-        // than once.
+        // Runs again on taps after the goal is reached; DoneNails acts only the first time.
         if(count <= 0)
         {
             Invoke("DoneNails", 0.5f);
@@ -84,6 +83,11 @@ public class nailsc : MonoBehaviour
 
     void DoneNails()
     {
+        if(done)
+        {
+            return;
+        }
+
         sound.sd.PlayClearSd();
 
         done = true;

@@ -20,11 +20,12 @@ public class promoads : MonoBehaviour
 
     void Awake()
     {
-        // Destroy takes effect at the end of the frame, so the code below still runs and can
-        // register this object as ad.
+        // Destroy takes effect at the end of the frame, so return keeps this object from being
+        // registered as ad.
         if (PlayerPrefs.HasKey("noads"))
         {
             Destroy(gameObject);
+            return;
         }
 
         // A singleton: the first instance survives scene loads, and later copies from reloaded

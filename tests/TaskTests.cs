@@ -15,6 +15,7 @@ public class TaskTests
         Assert.True(Shown("clear"));
         Assert.Equal(10, Count(Do("show hands"), "nail2"));
         Assert.True(GameManager.game.mission[0]);
+        Assert.DoesNotContain("[sound] clear", Do("click polish", "wait 0.6"));
     }
 
     [Fact]
@@ -24,7 +25,7 @@ public class TaskTests
         Cake();
         Assert.True(Shown("clear"));
         Assert.Equal("0", Text("left"));
-        Do("wait 0.5");
+        Assert.DoesNotContain("[sound] clear", Do("click slice", "wait 0.6"));
         Assert.Equal(1, PlayerPrefs.GetInt("eat"));
         Assert.False(Shown("achive"));
     }
@@ -66,7 +67,8 @@ public class TaskTests
     public void PhotoClearsAfterTheGreetingIsSent()
     {
         Round();
-        Photo();
+        Do("click photo", "click next1", "click next2", "type greeting Happy New Year All!", "type greeting Happy New Year All");
+        Assert.Equal(1, Count(Do("type greeting Happy New Year All!", "click send", "wait 1.1"), "[sound] clear"));
         Assert.True(Shown("sent"));
         Assert.True(Shown("clear"));
     }
