@@ -20,12 +20,11 @@ public class promoads : MonoBehaviour
 
     void Awake()
     {
-        // Destroy takes effect at the end of the frame, so return keeps this object from being
-        // registered as ad.
+        // Destroy takes effect at the end of the frame, so the code below still runs and can
+        // register this object as ad.
         if (PlayerPrefs.HasKey("noads"))
         {
             Destroy(gameObject);
-            return;
         }
 
         // A singleton: the first instance survives scene loads, and later copies from reloaded
