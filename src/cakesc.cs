@@ -169,8 +169,7 @@ public class cakesc : MonoBehaviour
         }
         else
         {
-            int a = 1;
-            PlayerPrefs.SetInt("eat",a);
+            PlayerPrefs.SetInt("eat", 1);
         }
         PlayerPrefs.Save();
     }

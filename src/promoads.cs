@@ -72,9 +72,7 @@ public class promoads : MonoBehaviour
     {
         if (!PlayerPrefs.HasKey("play"))
         {
-            int play = 1;
-
-            PlayerPrefs.SetInt("play", play);
+            PlayerPrefs.SetInt("play", 1);
         }
         else
         {
@@ -83,11 +81,9 @@ public class promoads : MonoBehaviour
             if (playing == 2)
             {
                 //show ads
-                float ran = Random.value;
-
                 // With even odds, the code tries one network first and falls back to the other if
                 // the first isn't ready.
-                if (ran > 0.5f)
+                if (Random.value > 0.5f)
                 {
                     if (interstitial.IsLoaded())
                     {
@@ -112,9 +108,7 @@ public class promoads : MonoBehaviour
                     }
                 }
 
-                playing = 1;
-
-                PlayerPrefs.SetInt("play", playing);
+                PlayerPrefs.SetInt("play", 1);
             }
             else
             {
