@@ -117,18 +117,18 @@ public class poursc : MonoBehaviour
     }
 
     /// <summary>
-    /// obj1 is the glass: child 1 holds the liquid Animator and child 2 the stream. obj2 is the
-    /// bottle image that is hidden while it pours.
+    /// The glass's child 1 holds the liquid Animator and child 2 the stream; the bottle's image is
+    /// hidden while it pours.
     /// </summary>
-    public void PourDrink(GameObject obj1, GameObject obj2)
+    public void PourDrink(GameObject glass, GameObject bottle)
     {
         sound.sd.PlayPopSd();
 
-        obj2.GetComponent<Image>().enabled = false;
+        bottle.GetComponent<Image>().enabled = false;
 
-        obj1.transform.GetChild(2).gameObject.SetActive(true);
+        glass.transform.GetChild(2).gameObject.SetActive(true);
 
-        StartCoroutine(FillDrink(obj1));
+        StartCoroutine(FillDrink(glass));
     }
 
     IEnumerator FillDrink(GameObject obj)
@@ -141,15 +141,15 @@ public class poursc : MonoBehaviour
         obj.transform.GetChild(1).GetComponent<Animator>().speed = 1;
     }
 
-    public void StopPour(GameObject obj1, GameObject obj2)
+    public void StopPour(GameObject glass, GameObject bottle)
     {
         poursd.Stop();
 
-        obj1.transform.GetChild(2).gameObject.SetActive(false);
+        glass.transform.GetChild(2).gameObject.SetActive(false);
 
-        obj1.transform.GetChild(1).GetComponent<Animator>().speed = 0;
+        glass.transform.GetChild(1).GetComponent<Animator>().speed = 0;
 
-        obj2.GetComponent<Image>().enabled = true;
+        bottle.GetComponent<Image>().enabled = true;
 
         // Cancels a pending FillDrink, so a quick release can't restart the fill after it stopped.
         StopAllCoroutines();
