@@ -131,14 +131,14 @@ public class poursc : MonoBehaviour
         StartCoroutine(FillDrink(glass));
     }
 
-    IEnumerator FillDrink(GameObject obj)
+    IEnumerator FillDrink(GameObject glass)
     {
         poursd.Play();
 
         // The 0.3 second delay lets the stream appear before the liquid starts rising.
         yield return new WaitForSeconds(0.3f);
 
-        obj.transform.GetChild(1).GetComponent<Animator>().speed = 1;
+        glass.transform.GetChild(1).GetComponent<Animator>().speed = 1;
     }
 
     public void StopPour(GameObject glass, GameObject bottle)
